@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GameCenterBtn:MonoBehaviour
+{
+    void Start()
+    {
+        gameObject.SetActive(true);
+    }
+}
