@@ -262,6 +262,9 @@ namespace UnityEngine
 			foreach (Transform child in g.transform.children.ToList()) DestroyTree(child.gameObject);
 		}
 
+		/// <summary>Every object in the scene, inactive ones included.</summary>
+		public static GameObject[] All() { return objects.ToArray(); }
+
 		public static void RunSeconds(float seconds)
 		{
 			for (int i = (int)Math.Round(seconds / FrameTime); i > 0; i--) Frame();
