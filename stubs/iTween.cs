@@ -60,11 +60,17 @@ public class iTween : MonoBehaviour
 	/// <summary>Tweens the alpha of the target's and its children's sprites to "alpha".</summary>
 	public static void FadeTo(GameObject target, Hashtable args) { Launch(target, "color", args, null, F(args["alpha"])); }
 
-	public static void Stop() { FindObjectsOfType<iTween>().ToList().ForEach(t => t.End()); }
-	public static void StopByName(string name) { FindObjectsOfType<iTween>().Where(t => t.tweenName == name).ToList().ForEach(t => t.End()); }
+	/// <summary>Stops every tween, on inactive objects too.</summary>
+	public static void Stop() { All().ForEach(t => t.End()); }
+	public static void StopByName(string name) { All().Where(t => t.tweenName == name).ToList().ForEach(t => t.End()); }
 	public static void Pause(GameObject target) { Tweens(target).ForEach(t => t.enabled = false); }
 	public static void Resume(GameObject target) { Tweens(target).ForEach(t => t.enabled = true); }
 	public static int Count(GameObject target) { return Tweens(target).Count; }
+
+	static System.Collections.Generic.List<iTween> All()
+	{
+		return Engine.All().SelectMany(g => g.GetComponents<iTween>()).Where(t => !t.done).ToList();
+	}
 
 	static System.Collections.Generic.List<iTween> Tweens(GameObject target)
 	{
