@@ -44,9 +44,11 @@ public abstract class GameTest : IDisposable
 		Launch();
 	}
 
+	/// <summary>Starts the program and plays stage from the title.</summary>
 	protected void Play(int stage)
 	{
 		if (sm.GetNextLevel() < stage) Unlock(stage);
+		else Launch();
 		Click("Start");
 		Click("Stage" + stage);
 	}
