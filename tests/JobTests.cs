@@ -252,6 +252,7 @@ public class JobTests : GameTest
 		Wait(1);
 		Assert.Equal(2, Fish.getStep());
 		Click("Retry");
+		Assert.Equal(2, sm.GetActiveLevel());
 		Assert.NotEqual(stage, sm.GetActiveStage());
 		Assert.Equal(1, Fish.getStep());
 		Assert.Equal("TrackA", Track);
