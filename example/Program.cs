@@ -32,7 +32,8 @@ public static class Program
 
 	static float Number(string[] words, int i, float otherwise)
 	{
-		return words.Length > i ? float.Parse(words[i], CultureInfo.InvariantCulture) : otherwise;
+		float value;
+		return words.Length > i && float.TryParse(words[i], NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : otherwise;
 	}
 
 	static bool Run(string[] words)

@@ -256,6 +256,7 @@ public class JobTests : GameTest
 		Assert.NotEqual(stage, sm.GetActiveStage());
 		Assert.Equal(1, Fish.getStep());
 		Assert.Equal("TrackA", Track);
+		Assert.Same(Get<Goal>("Goal"), Get(Fish, "goal"));
 		Assert.True(Get<ColorChanger>("PlusChanger").isAble());
 	}
 

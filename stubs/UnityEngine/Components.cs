@@ -165,7 +165,6 @@ namespace UnityEngine
 	{
 		public Collider2D collider;
 		public Transform transform { get { return collider.transform; } }
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	/// <summary>Moves non-kinematic bodies by their velocity, finds overlaps of body colliders with

@@ -209,6 +209,7 @@ namespace UnityEngine
 		/// LateUpdate, then the destroyed objects go.</summary>
 		public static void Frame()
 		{
+			FlushDestroyed();
 			Time.frameCount++;
 			Time.time += FrameTime;
 			Input.BeginFrame();
@@ -229,9 +230,16 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Behaviours()) {
 				if (mb.on && mb.started) Call(mb, "LateUpdate");
 			}
+			FlushDestroyed();
+			Input.EndFrame();
+		}
+
+		/// <summary>Destroys what was marked; at the frame's end, and before a frame for what the
+		/// host's clicks destroyed between frames.</summary>
+		static void FlushDestroyed()
+		{
 			foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
 			destroyQueue.Clear();
-			Input.EndFrame();
 		}
 
 		static void DestroyNow(Object o)
@@ -320,6 +328,7 @@ namespace UnityEngine
 			Input.pendingMouse = false;
 			Input.pendingKeys.Clear();
 			AudioListener.pause = false;
+			Application.targetFrameRate = -1;
 			PlayerPrefs.values = null;
 			Social.Active = null;
 			GooglePlayGames.PlayGamesPlatform.ResetInstance();

@@ -30,7 +30,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original) { return Engine.Clone(original); }
 		public static T FindObjectOfType<T>() where T : Object { return Engine.Find<T>().FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.Find<T>().ToArray(); }
-		public override string ToString() { return name; }
 	}
 
 	public sealed class GameObject : Object
@@ -90,8 +89,6 @@ namespace UnityEngine
 				.Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>(includeInactive)))
 				.ToArray();
 		}
-
-		public void SendMessage(string method, object value = null) { Engine.Send(this, method, value); }
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }

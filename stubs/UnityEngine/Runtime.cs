@@ -8,9 +8,9 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Escape, B, G, R }
-	public enum RuntimePlatform { Android, IPhonePlayer, OSXEditor }
-	public enum SystemLanguage { Chinese, English, Japanese, Unknown }
+	public enum KeyCode { Escape, B, G, R }
+	public enum RuntimePlatform { Android }
+	public enum SystemLanguage { Chinese, English, Japanese }
 
 	public static class Time
 	{
