@@ -30,8 +30,7 @@ public class iTween : MonoBehaviour
 
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
-		bool local = args["islocal"] is bool && (bool)args["islocal"];
-		Vector3 p = local ? target.transform.localPosition : target.transform.position;
+		Vector3 p = IsLocal(args) ? target.transform.localPosition : target.transform.position;
 		Vector3 to = new Vector3(args.Contains("x") ? F(args["x"]) : p.x, args.Contains("y") ? F(args["y"]) : p.y, p.z);
 		Launch(target, "move", args, p, to);
 	}
@@ -39,8 +38,7 @@ public class iTween : MonoBehaviour
 	/// <summary>Turns to the angle "z" the shorter way round.</summary>
 	public static void RotateTo(GameObject target, Hashtable args)
 	{
-		bool local = args["islocal"] is bool && (bool)args["islocal"];
-		float z = (local ? target.transform.localEulerAngles : target.transform.eulerAngles).z;
+		float z = (IsLocal(args) ? target.transform.localEulerAngles : target.transform.eulerAngles).z;
 		float turn = ((F(args["z"]) - z) % 360 + 540) % 360 - 180;
 		Launch(target, "rotate", args, z, z + turn);
 	}
@@ -69,7 +67,7 @@ public class iTween : MonoBehaviour
 
 	static System.Collections.Generic.List<iTween> All()
 	{
-		return Engine.All().SelectMany(g => g.GetComponents<iTween>()).Where(t => !t.done).ToList();
+		return Engine.All().SelectMany(Tweens).ToList();
 	}
 
 	static System.Collections.Generic.List<iTween> Tweens(GameObject target)
@@ -78,6 +76,7 @@ public class iTween : MonoBehaviour
 	}
 
 	static float F(object o) { return Convert.ToSingle(o); }
+	static bool IsLocal(Hashtable args) { return args["islocal"] is bool && (bool)args["islocal"]; }
 
 	/// <summary>A new tween replaces one of the same kind on the target (a value tween: the same
 	/// "onupdate").</summary>
@@ -95,7 +94,7 @@ public class iTween : MonoBehaviour
 		tw.onComplete = args["oncomplete"] as string;
 		tw.onCompleteParams = args["oncompleteparams"];
 		tw.loop = "loop".Equals(Convert.ToString(args["looptype"]));
-		tw.isLocal = args["islocal"] is bool && (bool)args["islocal"];
+		tw.isLocal = IsLocal(args);
 		tw.ease = args["easetype"] == null ? EaseType.linear : (EaseType)Enum.Parse(typeof(EaseType), args["easetype"].ToString());
 		if (type == "color") {
 			tw.renderers = target.GetComponentsInChildren<SpriteRenderer>(true);

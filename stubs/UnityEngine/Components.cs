@@ -180,11 +180,12 @@ namespace UnityEngine
 				rb.transform.position += (Vector3)(rb.velocity * Time.deltaTime);
 			}
 			List<Collider2D> cols = Engine.Find<Collider2D>().Where(c => c.enabled).ToList();
+			Rigidbody2D[] bodies = cols.Select(c => c.Body()).ToArray();
 			Dictionary<(Collider2D, Collider2D), bool> now = new Dictionary<(Collider2D, Collider2D), bool>();
 			for (int i = 0; i < cols.Count; i++) {
 				for (int j = i + 1; j < cols.Count; j++) {
 					Collider2D a = cols[i], b = cols[j];
-					Rigidbody2D ra = a.Body(), rb = b.Body();
+					Rigidbody2D ra = bodies[i], rb = bodies[j];
 					bool trigger = a.isTrigger || b.isTrigger;
 					if ((ra == null && rb == null) || ra == rb || !Overlap(a, b)) continue;
 					if (!trigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;

@@ -85,10 +85,15 @@ namespace UnityEngine
 			try {
 				return m.Invoke(mb, args);
 			} catch (TargetInvocationException e) {
-				Errors.Add(e.InnerException);
-				Console.Error.WriteLine(e.InnerException);
+				LogError(e.InnerException);
 				return null;
 			}
+		}
+
+		static void LogError(Exception e)
+		{
+			Errors.Add(e);
+			Console.Error.WriteLine(e);
 		}
 
 		static object Convert(object v, Type to)
@@ -111,8 +116,7 @@ namespace UnityEngine
 			try {
 				more = r.body.MoveNext();
 			} catch (Exception e) {
-				Errors.Add(e);
-				Console.Error.WriteLine(e);
+				LogError(e);
 				more = false;
 			}
 			if (!more) {
@@ -147,6 +151,7 @@ namespace UnityEngine
 			root.transform.localPosition = source.transform.position;
 			root.transform.eulerAngles = source.transform.eulerAngles;
 			root.transform.localScale = source.transform.lossyScale;
+			foreach (KeyValuePair<Object, Object> pair in map.Where(p => p.Key is Component)) CopyFields(pair.Key, pair.Value, map);
 			building = wasBuilding;
 			Sync(root);
 			return map[original];
@@ -165,11 +170,6 @@ namespace UnityEngine
 				map[c] = g.Attach((Component)Activator.CreateInstance(c.GetType(), true));
 			}
 			foreach (Transform child in source.transform.children) Copy(child.gameObject, g.transform, map);
-			if (parent == null) {
-				foreach (KeyValuePair<Object, Object> pair in map.Where(p => p.Key is Component).ToList()) {
-					CopyFields(pair.Key, pair.Value, map);
-				}
-			}
 			return g;
 		}
 
@@ -249,12 +249,8 @@ namespace UnityEngine
 			if (g == null) {
 				Component c = (Component)o;
 				c.destroyed = true;
+				Sync(c.go, false);
 				c.go.components.Remove(c);
-				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null && mb.on) {
-					mb.on = false;
-					Call(mb, "OnDisable");
-				}
 				return;
 			}
 			if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
