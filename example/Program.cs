@@ -96,8 +96,8 @@ public static class Program
 	{
 		GameObject g = Scene.Find(name);
 		if (g == null) return false;
-		Console.WriteLine("{0}: {1}, at {2}, z {3:0.0}", g.name, g.activeInHierarchy ? "active" : "inactive",
-			g.transform.position, g.transform.eulerAngles.z);
+		Console.WriteLine("{0}: {1}, at {2}, z {3:0.0}, scale {4}", g.name, g.activeInHierarchy ? "active" : "inactive",
+			g.transform.position, g.transform.eulerAngles.z, g.transform.localScale);
 		foreach (Component c in g.GetComponents<Component>()) {
 			string text = Describe(c);
 			if (text != null) Console.WriteLine("  " + c.GetType().Name + ": " + text);
@@ -107,7 +107,8 @@ public static class Program
 
 	static string Describe(Component c)
 	{
-		if (c is SpriteRenderer) return "colour " + ((SpriteRenderer)c).color + (((SpriteRenderer)c).enabled ? "" : ", hidden");
+		SpriteRenderer sr = c as SpriteRenderer;
+		if (sr != null) return "colour " + sr.color + (sr.sprite != null ? ", sprite " + sr.sprite.name : "") + (sr.enabled ? "" : ", hidden");
 		if (c is Text) return "\"" + ((Text)c).text + "\", colour " + ((Text)c).color + ", size " + ((Text)c).fontSize;
 		if (c is Button) return ((Button)c).interactable ? "interactable" : "not interactable";
 		if (c is AudioSource) return ((AudioSource)c).isPlaying ? "playing" : "silent";

@@ -201,7 +201,7 @@ namespace UnityEngine
 				foreach (object x in (IList)v) copy.Add(Remap(x, map));
 				return copy;
 			}
-			if (v is ICollection && !(v is string)) return Activator.CreateInstance(v.GetType(), v);
+			if (v is IEnumerable && !(v is string)) return Activator.CreateInstance(v.GetType(), v);
 			return v;
 		}
 
