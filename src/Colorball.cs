@@ -504,6 +504,8 @@ public class Colorball : MonoBehaviour
 
     private bool ShouldTurnRight(float currentAngle, float targetAngle)
     {
+        if (targetAngle < 0)
+            targetAngle += 360;
         if (targetAngle >= 0 && targetAngle < 180) 
         {
             float bound = targetAngle + 180;

@@ -64,7 +64,13 @@ public class CurveInkTrail : MonoBehaviour
 		currentEndAlpha = value < endAlphaLimit ? value : endAlphaLimit;
 		startColor.a = currentStartAlpha;
 		endColor.a = currentEndAlpha;
-		lineRenderer.SetColors(startColor, endColor);
+		if(lineRenderer != null) {
+			lineRenderer.SetColors(startColor, endColor);
+		} else {
+			CurveTrail curveTrail = GetComponent<CurveTrail>();
+			curveTrail.StartColor = startColor;
+			curveTrail.EndColor = endColor;
+		}
 	}
 
 	void DrawCurveTrail(float changeValue){

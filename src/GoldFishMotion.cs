@@ -115,7 +115,7 @@ public class GoldFishMotion : MonoBehaviour {
 		AnimatorStateInfo animatorInfo = playerAnimationState.GetCurrentAnimatorStateInfo(0);
 		playerAnimationState.SetTrigger(name);
 		if(animatorInfo.nameHash != straightAnimationHash
-		   || animatorInfo.nameHash != straightGlowAnimationHash) {
+		   && animatorInfo.nameHash != straightGlowAnimationHash) {
 			//reset blend speed
 			blendSpeed = 0;
 			currentAnimationBaseName = name;
@@ -140,7 +140,7 @@ public class GoldFishMotion : MonoBehaviour {
 	private void _ChangeParticleColor() {
 		if(colorStep < 2) {
 			// Steps 0 and 1 use a fixed colour; later steps follow the body colour.
-			particleColor = new Color(98, 98, 98, followParticleAlpha);
+			particleColor = new Color(98 / 255f, 98 / 255f, 98 / 255f, followParticleAlpha);
 		} else {
 			particleColor = characterNewColor;
 		}

@@ -69,6 +69,11 @@ public class StageManager : MonoBehaviour
 		
 	}
 
+	void Awake()
+	{
+		instance = this;
+	}
+
     void Start()
 	{
 		// When no saved progress is read, Start returns here, so the audio setting, BGM, camera

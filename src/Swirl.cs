@@ -90,7 +90,7 @@ public class Swirl : MonoBehaviour
 	private void MoveDistLayer ()
 	{
 		distLayer.transform.position = new Vector3 (0, 0, distLayer.transform.position.z);
-		currentLayer.transform.position = new Vector3 (this.otherLayerPos.x, 0, distLayer.transform.position.z);
+		currentLayer.transform.position = new Vector3 (this.otherLayerPos.x, 0, currentLayer.transform.position.z);
 	}
 
 	public Vector2 GetCameraPos ()

@@ -11,6 +11,7 @@ public class JobTests : GameTest
 	[Fact]
 	public void Job01_ScreensWalkForwardAndBackByButtonsAndBackKey()
 	{
+		Assert.Same(sm, StageManager.GetInstance);
 		Assert.StartsWith("[title]", Status);
 		Click("Start");
 		Click("Stage1");
@@ -96,6 +97,9 @@ public class JobTests : GameTest
 		Wait(1.5f);
 		Assert.Equal(1f, ((Vector2)Fish.transform.localPosition).magnitude, 2);
 		Assert.Contains("ToLeftMotion", Fish.GetComponent<Animator>().triggers);
+		Fish.GetComponent<Animator>().state = "Base Layer.NormalState.straight";
+		Fish.GetComponent<GoldFishMotion>().UpdateSkeletonMotion("ToRightMotion");
+		Assert.False((bool)Get(Fish.GetComponent<GoldFishMotion>(), "changingBlend"));
 
 		GameObject stage = sm.GetActiveStage();
 		Tap();
@@ -385,8 +389,10 @@ public class JobTests : GameTest
 		Click("Stage2");
 		Assert.Contains(Get<Animator>("EnvRipple").parameters["EnvRipple"], new[] { 1f, 2f });
 		Assert.Equal(0.25f, Fish.GetComponent<ParticleSystem>().startColor.a);
+		Assert.Equal(98 / 255f, Fish.GetComponent<ParticleSystem>().startColor.r, 3);
 		Wait(1.5f);
 		Assert.True(Get<LineRenderer>("Trail1").startColor.a > 0);
+		Assert.True(Get<CurveTrail>("Trail2").StartColor.a > 0);
 		Key(KeyCode.B);
 		Assert.Contains("DestroyLineBlack", Find("MinusChanger").transform.FindChild("InkDrop").GetComponent<Animator>().triggers);
 		Wait(2);
