@@ -4,11 +4,12 @@ using System.Security.Cryptography;
 using System.Text;
 
 /// <summary>
-/// Class that provides DES encryption and decryption procedures.
+/// Class that provides AES encryption and decryption procedures; values saved with DES before still decrypt.
 /// </summary>
 public class DESEncryption : IEncryption{
 
   private const Int32 Iterations = 1000;
+  private const String AesPrefix = "AES:";
 
   /// <summary>
   /// Encrypts the specified plain text.
@@ -29,10 +30,10 @@ public class DESEncryption : IEncryption{
     if (String.IsNullOrEmpty(password)) {
       throw new ArgumentNullException("password");
     }
-    var cryptoProvider = new DESCryptoServiceProvider();
+    var cryptoProvider = Aes.Create();
     cryptoProvider.GenerateIV();
     var rfc2898 = new Rfc2898DeriveBytes(password, cryptoProvider.IV, Iterations);
-    var key = rfc2898.GetBytes(8);
+    var key = rfc2898.GetBytes(32);
     using (var memoryStream = new MemoryStream()) {
       using (var cryptoStream = new CryptoStream(memoryStream, cryptoProvider.CreateEncryptor(key, cryptoProvider.IV), CryptoStreamMode.Write)) {
         memoryStream.Write(cryptoProvider.IV, 0, cryptoProvider.IV.Length);
@@ -40,7 +41,7 @@ public class DESEncryption : IEncryption{
         cryptoStream.Write(plainBytes, 0, plainBytes.Length);
         cryptoStream.FlushFinalBlock();
 
-        return Convert.ToBase64String(memoryStream.ToArray());
+        return AesPrefix + Convert.ToBase64String(memoryStream.ToArray());
       }
     }
   }
@@ -60,14 +61,15 @@ public class DESEncryption : IEncryption{
     }
 
     try {
-      var bytes = Convert.FromBase64String(cipherText);
+      var aes = cipherText.StartsWith(AesPrefix, StringComparison.Ordinal);
+      var bytes = Convert.FromBase64String(aes ? cipherText.Substring(AesPrefix.Length) : cipherText);
       using (var memoryStream = new MemoryStream(bytes)) {
-        var cryptoProvider = new DESCryptoServiceProvider();
-        var key = new byte[8];
+        SymmetricAlgorithm cryptoProvider = aes ? (SymmetricAlgorithm)Aes.Create() : new DESCryptoServiceProvider();
+        var key = new byte[cryptoProvider.BlockSize / 8];
 
         memoryStream.Read(key, 0, key.Length);
         var rfc2898 = new Rfc2898DeriveBytes(password, key, Iterations);
-        var iv = rfc2898.GetBytes(8);
+        var iv = rfc2898.GetBytes(aes ? 32 : 8);
 
         using (var cryptoStream = new CryptoStream(memoryStream, cryptoProvider.CreateDecryptor(iv, key), CryptoStreamMode.Read)) {
           using (var reader = new StreamReader(cryptoStream)) {

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -13,6 +14,11 @@ public class RuleTests : GameTest
 		Unlock(3);
 		Assert.Equal(3, sm.GetNextLevel());
 		Assert.NotEqual("3", SecurePlayerPrefs.GetString("next", "another password"));
+		string line = File.ReadAllLines(PlayerPrefs.path).Single(), hashedKey = line.Substring(0, line.IndexOf('=') + 1);
+		Assert.Equal(32, Convert.FromBase64String(line.Substring(hashedKey.Length + 4)).Length); // AES: a 16-byte IV and one block
+		File.WriteAllText(PlayerPrefs.path, hashedKey + "RJXj0pyj50pLqk8ArvcNiA=="); // stage 2 as saved with DES before
+		Launch();
+		Assert.Equal(2, sm.GetNextLevel());
 		File.WriteAllLines(PlayerPrefs.path, File.ReadAllLines(PlayerPrefs.path).Select(l => l.Substring(0, l.IndexOf('=') + 1) + "tampered!"));
 		Launch();
 		Assert.Equal("", SecurePlayerPrefs.GetString("next", (string)Get(sm, "password")));
