@@ -33,7 +33,7 @@ public class DESEncryption : IEncryption{
     var cryptoProvider = Aes.Create();
     cryptoProvider.GenerateIV();
     var rfc2898 = new Rfc2898DeriveBytes(password, cryptoProvider.IV, Iterations);
-    var key = rfc2898.GetBytes(32);
+    var key = rfc2898.GetBytes(cryptoProvider.KeySize / 8);
     using (var memoryStream = new MemoryStream()) {
       using (var cryptoStream = new CryptoStream(memoryStream, cryptoProvider.CreateEncryptor(key, cryptoProvider.IV), CryptoStreamMode.Write)) {
         memoryStream.Write(cryptoProvider.IV, 0, cryptoProvider.IV.Length);
@@ -69,7 +69,7 @@ public class DESEncryption : IEncryption{
 
         memoryStream.Read(key, 0, key.Length);
         var rfc2898 = new Rfc2898DeriveBytes(password, key, Iterations);
-        var iv = rfc2898.GetBytes(aes ? 32 : 8);
+        var iv = rfc2898.GetBytes(cryptoProvider.KeySize / 8);
 
         using (var cryptoStream = new CryptoStream(memoryStream, cryptoProvider.CreateDecryptor(iv, key), CryptoStreamMode.Read)) {
           using (var reader = new StreamReader(cryptoStream)) {
