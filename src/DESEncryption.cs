@@ -65,13 +65,13 @@ public class DESEncryption : IEncryption{
       var bytes = Convert.FromBase64String(aes ? cipherText.Substring(AesPrefix.Length) : cipherText);
       using (var memoryStream = new MemoryStream(bytes)) {
         SymmetricAlgorithm cryptoProvider = aes ? (SymmetricAlgorithm)Aes.Create() : new DESCryptoServiceProvider();
-        var key = new byte[cryptoProvider.BlockSize / 8];
+        var iv = new byte[cryptoProvider.BlockSize / 8];
 
-        memoryStream.Read(key, 0, key.Length);
-        var rfc2898 = new Rfc2898DeriveBytes(password, key, Iterations);
-        var iv = rfc2898.GetBytes(cryptoProvider.KeySize / 8);
+        memoryStream.Read(iv, 0, iv.Length);
+        var rfc2898 = new Rfc2898DeriveBytes(password, iv, Iterations);
+        var key = rfc2898.GetBytes(cryptoProvider.KeySize / 8);
 
-        using (var cryptoStream = new CryptoStream(memoryStream, cryptoProvider.CreateDecryptor(iv, key), CryptoStreamMode.Read)) {
+        using (var cryptoStream = new CryptoStream(memoryStream, cryptoProvider.CreateDecryptor(key, iv), CryptoStreamMode.Read)) {
           using (var reader = new StreamReader(cryptoStream)) {
             plainText = reader.ReadToEnd();
             return true;
