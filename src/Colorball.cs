@@ -174,7 +174,7 @@ public class Colorball : MonoBehaviour
 
     void getIntoFlow(Vector2 direction, float time, float flowAngle)
     {
-        float currentAngle = GetAngle (base.rigidbody2D.velocity);
+        float currentAngle = GetAngle (rigidbody2D.velocity);
         bool isRight = ShouldTurnRight (currentAngle, flowAngle);
 
         if (isRight)
@@ -527,7 +527,7 @@ public class Colorball : MonoBehaviour
     void HitWall()
     {
         float currentAngle = fishMotion.transform.localEulerAngles.z;
-        float angleToTurn = GetAngle (base.rigidbody2D.velocity) - 90.0f;
+        float angleToTurn = GetAngle (rigidbody2D.velocity) - 90.0f;
         bool isRightTurn = ShouldTurnRight (currentAngle, angleToTurn);
 
         if (isRightTurn) {

@@ -412,7 +412,7 @@ public class StageManager : MonoBehaviour
 		Vector3 maxPos = gameBG.renderer.bounds.max; 
 		// Subtracts one screen width in world units plus 0.5 margin so the camera's right edge
 		// stops inside the background.
-		maxPos.x -= Camera.main.ScreenToWorldPoint (new Vector3 ((float)Screen.width, 0, 0)).x;
+		maxPos.x -= Camera.main.ScreenToWorldPoint (new Vector3 (Screen.width, 0, 0)).x;
         maxPos.x -= 0.5f;
         Camera.main.GetComponent<SmoothCamera2D>().SetXMaxPos(maxPos.x);
     }

@@ -20,7 +20,7 @@ public class Swirl : MonoBehaviour
 	{
 		this.originalScale = this.transform.localScale.x;
 		// World X two screen widths right, used as the off-screen spot for the layer being left.
-		this.otherLayerPos = Camera.main.ScreenToWorldPoint (new Vector3((float)Screen.width * 2.0f, 0, 0));
+		this.otherLayerPos = Camera.main.ScreenToWorldPoint (new Vector3(Screen.width * 2.0f, 0, 0));
 		// A zero cameraPos means auto: set only when the swirl is past the first screen, clamped
 		// to the camera's max X.
 		if (this.cameraPos == Vector2.zero) {
