@@ -34,7 +34,7 @@ public class StageManager : MonoBehaviour
 	/// Progress and the audio setting are stored through SecurePlayerPrefs under these keys with
 	/// the same password, so changing either makes saved values unreadable.
 	/// </summary>
-	private string key = "next";
+	private string nextLevelKey = "next";
 	private string audioSettingKey = "audio";
 	private string password = "PLACEHOLDER_PREFS_PASSWORD";
 	private bool isAudioOn = true;
@@ -61,8 +61,7 @@ public class StageManager : MonoBehaviour
 		
 		get{ 
 			if (instance == null) {
-				GameObject _object = new GameObject ("StageManager");
-				instance = _object.AddComponent (typeof(StageManager)) as StageManager;
+				instance = new GameObject ("StageManager").AddComponent<StageManager> ();
 			}
 			return instance;
 		}
@@ -78,18 +77,18 @@ public class StageManager : MonoBehaviour
 	{
 		// When no saved progress is read, Start returns here, so the audio setting, BGM, camera
 		// limit, ad init, adCtrlBtn and login below are all skipped.
-		string str = SecurePlayerPrefs.GetString(key, password);
-		if (str == null) {
+		string savedLevel = SecurePlayerPrefs.GetString(nextLevelKey, password);
+		if (savedLevel == null) {
 			return;
 		}
 
 		// A corrupt saved value falls back to stage 1 rather than locking or unlocking stages.
-		if (!int.TryParse (str, out this.nextLevel)) {
+		if (!int.TryParse (savedLevel, out this.nextLevel)) {
 			this.nextLevel = 1;
 		}
 
-		string str2 = SecurePlayerPrefs.GetString(audioSettingKey, password);
-		if (str2 == "off") {
+		string audioSetting = SecurePlayerPrefs.GetString(audioSettingKey, password);
+		if (audioSetting == "off") {
 			this.isAudioOn = false;
 		} else {
 			this.isAudioOn = true;
@@ -172,12 +171,12 @@ public class StageManager : MonoBehaviour
 
 	private void SaveAudioSetting()
 	{
-		string str = "on";
+		string audioSetting = "on";
 		if (!this.isAudioOn)
 		{
-			str = "off";
+			audioSetting = "off";
 		}
-		SecurePlayerPrefs.SetString(audioSettingKey, str, password);
+		SecurePlayerPrefs.SetString(audioSettingKey, audioSetting, password);
 		PlayerPrefs.Save();
 	}
 	
@@ -343,7 +342,7 @@ public class StageManager : MonoBehaviour
 		// nextLevel 5 stores 6.
 		if(activeLevel + 1 > this.nextLevel){
 			this.nextLevel = activeLevel + 1;
-			SecurePlayerPrefs.SetString (key, this.nextLevel.ToString(), password);
+			SecurePlayerPrefs.SetString (nextLevelKey, this.nextLevel.ToString(), password);
 			PlayerPrefs.Save ();
 		}
 		CheckAchievement ();
