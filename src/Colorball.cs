@@ -418,7 +418,7 @@ public class Colorball : MonoBehaviour
     public TurningParams ComputeTurning(Vector2 circlePos, Vector2 contactPos, bool isClockwise)
     {
         Vector2 d = contactPos - circlePos;
-        float sit = GetAngle (d);
+        float contactAngle = GetAngle (d);
         TurningParams result = new TurningParams ();
 
         if (isClockwise)
@@ -426,7 +426,7 @@ public class Colorball : MonoBehaviour
         else
             result.isRightTurning = true;
 
-        result.angle = sit;
+        result.angle = contactAngle;
 
         return result;
     }

@@ -117,7 +117,7 @@ public class ColorballWithoutTouch : MonoBehaviour
     public TurningParams ComputeTurning(Vector2 circlePos, Vector2 contactPos, bool isClockwise)
     {
         Vector2 d = contactPos - circlePos;
-        float sit = GetAngle (d);
+        float contactAngle = GetAngle (d);
         TurningParams result = new TurningParams ();
 
         if (isClockwise)
@@ -125,7 +125,7 @@ public class ColorballWithoutTouch : MonoBehaviour
         else
             result.isRightTurning = true;
 
-        result.angle = sit;
+        result.angle = contactAngle;
 
         return result;
     }
@@ -143,7 +143,7 @@ public class ColorballWithoutTouch : MonoBehaviour
      * correct the distance between fish and center
      * so that the fish won't get out of the trackes when different track has different radius.
      **/  
-    public float GetCorrectFromCenter(float trackRadius)
+    public float GetCorrectDisFromCenter(float trackRadius)
     {
         return trackRadius * initialDisFromCenter / initialTrackRadius;
     }
@@ -159,7 +159,7 @@ public class ColorballWithoutTouch : MonoBehaviour
     private Vector2 getCorrectPosInTrack(GameObject targetTrack )
     {
         float trackRadius = targetTrack.GetComponent<CircleCollider2D>().radius;
-        float correctDisFromCenter = GetCorrectFromCenter (trackRadius);
+        float correctDisFromCenter = GetCorrectDisFromCenter (trackRadius);
         float currentDisFromCenter = ((Vector2)transform.localPosition).magnitude;
         Vector2 correctPos = (Vector2)transform.localPosition * correctDisFromCenter / currentDisFromCenter ;
 
