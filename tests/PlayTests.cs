@@ -5,11 +5,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of the game, played through the example's scene.</summary>
-public class JobTests : GameTest
+/// <summary>One test for each thing the game offers, played through the example's scene.</summary>
+public class PlayTests : GameTest
 {
 	[Fact]
-	public void Job01_ScreensWalkForwardAndBackByButtonsAndBackKey()
+	public void ScreensWalkForwardAndBackByButtonsAndBackKey()
 	{
 		Assert.Same(sm, StageManager.GetInstance);
 		Assert.StartsWith("[title]", Status);
@@ -32,7 +32,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_ClearedStageOpensTheNextOneAcrossARestart()
+	public void ClearedStageOpensTheNextOneAcrossARestart()
 	{
 		Click("Start");
 		Click("Stage2");
@@ -49,7 +49,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_AudioSettingMutesIsSavedAndSurvivesPause()
+	public void AudioSettingMutesIsSavedAndSurvivesPause()
 	{
 		Assert.True(Get<AudioSource>("GameBGM").isPlaying);
 		Assert.True(Get<AudioSource>("EnvironmentBGM").isPlaying);
@@ -71,7 +71,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_ControlPanelBlocksStageTapsWhileOpen()
+	public void ControlPanelBlocksStageTapsWhileOpen()
 	{
 		Click("Start");
 		Click("Settings");
@@ -84,7 +84,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_TapLaunchesTheFishAndTheNextTrackCatchesIt()
+	public void TapLaunchesTheFishAndTheNextTrackCatchesIt()
 	{
 		Play(2);
 		Wait(3.5f);
@@ -109,7 +109,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_ColourChangersChangeTheStepOnceEachAndShowIt()
+	public void ColourChangersChangeTheStepOnceEachAndShowIt()
 	{
 		Play(2);
 		Assert.True(Get<Animation>("ColorMark1").isPlaying);
@@ -135,7 +135,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_SuperChangerColoursAColourlessFishAndFlipsEveryChanger()
+	public void SuperChangerColoursAColourlessFishAndFlipsEveryChanger()
 	{
 		Play(3);
 		Click("Go");
@@ -158,7 +158,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_FlowTurnsTheFishToItsDirection()
+	public void FlowTurnsTheFishToItsDirection()
 	{
 		Play(3);
 		Click("Go");
@@ -173,7 +173,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_FishBouncesOffAWallWithSoundAndAQuickTurn()
+	public void FishBouncesOffAWallWithSoundAndAQuickTurn()
 	{
 		Play(3);
 		Click("Go");
@@ -189,7 +189,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_DisappearingTrackFadesReleasesTheFishAndHides()
+	public void DisappearingTrackFadesReleasesTheFishAndHides()
 	{
 		Play(3);
 		Click("Go");
@@ -206,7 +206,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_SwirlShrinksWithTheFishAndHandsItToTheOtherLayer()
+	public void SwirlShrinksWithTheFishAndHandsItToTheOtherLayer()
 	{
 		Play(4);
 		Wait(7);
@@ -228,7 +228,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_GoalClearsTheStageSavesAndOffersShareRankAndNext()
+	public void GoalClearsTheStageSavesAndOffersShareRankAndNext()
 	{
 		ClearStage1();
 		Assert.Contains("clear open", Status);
@@ -247,7 +247,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_RetryRebuildsTheStageFromItsTemplate()
+	public void RetryRebuildsTheStageFromItsTemplate()
 	{
 		Play(2);
 		GameObject stage = sm.GetActiveStage();
@@ -265,7 +265,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_AdsRewardTheFishFromStage3()
+	public void AdsRewardTheFishFromStage3()
 	{
 		Unlock(3);
 		Play(1);
@@ -295,7 +295,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_SignsInAtStartAndShowsAchievements()
+	public void SignsInAtStartAndShowsAchievements()
 	{
 		Assert.True(Social.localUser.authenticated);
 		Social.Active = null;
@@ -305,7 +305,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_WideStageShowsTheMapThenFollowsTheFish()
+	public void WideStageShowsTheMapThenFollowsTheFish()
 	{
 		Play(4);
 		Wait(1);
@@ -325,7 +325,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_Stage1TutorialStopsTheTrackShowsTheHintAndAllowsOneLaunch()
+	public void Stage1TutorialStopsTheTrackShowsTheHintAndAllowsOneLaunch()
 	{
 		Play(1);
 		Assert.True(Active("TutorialPanel"));
@@ -347,7 +347,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_TextsAndLogoFollowTheSystemLanguage()
+	public void TextsAndLogoFollowTheSystemLanguage()
 	{
 		Assert.Equal("Start", Get<Text>("Start").text);
 		Assert.Equal(28, Get<Text>("Start").fontSize);
@@ -365,7 +365,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_StagePanelTurnsWithAVerticalDrag()
+	public void StagePanelTurnsWithAVerticalDrag()
 	{
 		Click("Start");
 		Engine.Drag(Find("StagePanel"), 100);
@@ -375,7 +375,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_SceneryAndEffectsRun()
+	public void SceneryAndEffectsRun()
 	{
 		Assert.Equal(60, Application.targetFrameRate);
 		Wait(1.2f);
